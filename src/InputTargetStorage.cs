@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class InputTargetStorage : ScriptableObject
+{
+	public MELVIZOInputInterpreterBase target;
+	public bool isActive;
+}

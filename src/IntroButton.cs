@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class IntroButton : MELVIZOInputInterpreterBase
+{
+	private EventForGame gameEvent = new EventForGame();
+
+	public void Start()
+	{
+		create();
+	}
+	
+	public override void InputEvents(InputVO inputData)
+	{
+		gestureInterpreter.Interpret(inputData);
+				
+		if(gesture.type == Gesture.GestureType.CLICK)
+		{
+			gameEvent.eventType = Constants.GameEvents.NEW_GAME;
+			EventManager.dispatchGameEvent(gameEvent);
+
+			gameEvent.eventType = Constants.GameEvents.MENU_MINI_INTRO_SHOW;
+			EventManager.dispatchGameEvent(gameEvent);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class PlayersMenuOpen : MELVIZOInputInterpreterBase
+{
+	private EventForGame gameEvent = new EventForGame();
+	
+	public void Start()
+	{
+		create();
+	}
+	
+	public override void InputEvents(InputVO inputData)
+	{
+		gestureInterpreter.Interpret(inputData);
+
+		if(gesture.type == Gesture.GestureType.CLICK)
+		{
+			gameEvent.eventType = Constants.GameEvents.CHANGE_PLAYER;
+			EventManager.dispatchGameEvent(gameEvent);
+		}
+	}
+}

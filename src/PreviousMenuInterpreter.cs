@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class PreviousMenuInterpreter : MELVIZOInputInterpreterBase
+{
+	private EventForGame gameEvent =  new EventForGame();
+	
+	void Start()
+	{
+		create();
+	}
+	
+	public override void InputEvents(InputVO inputData)
+	{
+		gestureInterpreter.Interpret(inputData);
+		
+		if(gesture.type == Gesture.GestureType.CLICK)
+		{
+			gameEvent.eventType = Constants.GameEvents.MENU_PREVIOUS;
+			EventManager.dispatchGameEvent(gameEvent);
+		}
+	}
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class QuitButtonInterpreter : MELVIZOInputInterpreterBase
+{
+	public override void InputEvents(InputVO inputData)
+	{
+		gestureInterpreter.Interpret(inputData);
+		
+		if(gesture.type == Gesture.GestureType.CLICK)
+		{
+			Application.Quit();
+		}
+	}
+
+}
