@@ -128,7 +128,7 @@ public class MELVIZODisplay : MonoBehaviour, System.IComparable<MELVIZODisplay> 
 		}
 	}
 	
-	public void SetActivation (bool makeActive, bool onlyChildren) {
+	public void SetActivation (bool makeActive, bool onlyChildren = false) {
 		for(int i=0;i<displayList.Count;i++) {
 			displayList[i].SetActivation(makeActive, false);
 		}

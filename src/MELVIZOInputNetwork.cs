@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class InputTargetStorage : ScriptableObject {
-	public MELVIZOInputInterpreterBase target;
-	public bool isActive;
-}
 /**
  * 
  * MELVIZO Input only passes MELVIZOInputInterpreterBase classes, so you need to use that to override handling of a piece of input

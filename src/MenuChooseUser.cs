@@ -38,7 +38,7 @@ public class MenuChooseUser : SKState<MenuManager>
 			
 			for(i = 0; i < numToAdd; i++)
 			{
-				MELVIZOText v = (Instantiate(listItem, listItem.transformCache.position, listItem.transformCache.rotation)as MELVIZOText);
+				MELVIZOText v = (Object.Instantiate(listItem, listItem.transformCache.position, listItem.transformCache.rotation)as MELVIZOText);
 				v.transformCache.parent = listItem.transformCache.parent;
 				
 				int u = lastListCount+i;

@@ -25,7 +25,7 @@ public class TableLightEmittingItem : MonoBehaviour, IComparable<TableLightEmitt
 		materialAnimator.Build();
 	}
 
-	public void Blick(float animateTime, bool infiniteYoYo){
+	public void Blick(float animateTime, bool infiniteYoYo = false){
 		materialAnimator.Blink(animateTime, infiniteYoYo);
 	}
 

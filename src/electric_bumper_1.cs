@@ -96,7 +96,7 @@ public class electric_bumper_1 : MonoBehaviour
 	}
 	
 	private void DoBump(){
-		if( eventType != Constants.GameEvents.NOTHING ){
+		if( eventType != Constants.GameEvents.NONE ){
 			EventManager.dispatchGameEvent( gameEvent );
 		}
 		float bf = bumpForce;
