@@ -44,6 +44,7 @@ public class GamePlayManager : MonoBehaviour
 	void Start () {
 		EventManager.gameEvent += OnGameEvent;
 		InputManager.inputController.peripheralInputEvent += OnPeripheralInputEvent;
+		InputManager.inputController.screenInputEvent += OnScreenInputEvent;
 		screenWidth = Screen.width;
 		screenHeight = Screen.height;
 	}

@@ -39,6 +39,7 @@ public class MenuChooseUser : SKState<MenuManager>
 			for(i = 0; i < numToAdd; i++)
 			{
 				MELVIZOText v = (Object.Instantiate(listItem, listItem.transformCache.position, listItem.transformCache.rotation)as MELVIZOText);
+				v.gameObject.active = true;
 				v.transformCache.parent = listItem.transformCache.parent;
 				
 				int u = lastListCount+i;

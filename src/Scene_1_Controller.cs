@@ -122,6 +122,18 @@ public class Scene_1_Controller : MonoBehaviour
 		
 		pPlayerDTO.onlineSubmitPending = 0;
 		
+		// the score takes its place among the user's five best, best first
+		int score = DTO.scoreCurrent;
+		for ( int i = 0; i < 5; i++ ){
+			if ( score > pPlayerDTO.scores[i] ){
+				int lower = pPlayerDTO.scores[i];
+				pPlayerDTO.scores[i] = score;
+				score = lower;
+			}
+			PlayerPrefs.SetInt( "n"+DTO.lastUserIndex+"hs"+i, pPlayerDTO.scores[i] );
+		}
+		PlayerPrefs.Save();
+		
 		kongregateAPI.SubmitStatistic("high_score", DTO.scoreCurrent);
 
 		// call to cough up the gameover menu

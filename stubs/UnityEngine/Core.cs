@@ -45,10 +45,14 @@ namespace UnityEngine
 			if (g != null) g.transform.root.gameObject.keptOnLoad = true;
 		}
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+		// The array is of the type asked for, as the engine's is, so that callers may cast it.
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy)
+			Object[] found = Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy)
 				.SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed).Cast<Object>().ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+			found.CopyTo(typed, 0);
+			return typed;
 		}
 	}
 

@@ -34,6 +34,7 @@ namespace UnityEngine
 			pendingAwake = null;
 			levelToLoad = loadedLevel = -1;
 			quit = false;
+			log = Console.WriteLine;
 			Time.Reset();
 			Input.Reset();
 			Screen.width = 800;
@@ -210,12 +211,13 @@ namespace UnityEngine
 			c.destroyed = true;
 		}
 
-		// A collision or trigger that the physics engine would report, handed in by the host.
+		// A collision or trigger that the physics engine would report, handed in by the host; as in the
+		// engine, it reaches the scripts of an active object even while they are disabled.
 		public static void Contact(GameObject target, string message, object info)
 		{
 			if (target && target.activeInHierarchy)
 				foreach (Component c in target.components.ToArray())
-					if (c is MonoBehaviour m && Runs(m)) Messages.Send(m, message, info);
+					if (c is MonoBehaviour m && !m.destroyed) Messages.Send(m, message, info);
 		}
 	}
 
