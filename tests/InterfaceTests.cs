@@ -149,6 +149,36 @@ public class InterfaceTests
 	}
 
 	[Fact]
+	public void MenuTextsWrapToTheirWidthAndALongListScrolls()
+	{
+		Start();
+		Run("wait 20", "click startButton", "wait 1", "click pauseButton");
+		ApplicationDataDTO dto = ApplicationFactory.DTO;
+		for (int i = 1; i <= 9; i++)
+		{
+			PinballPlayerDTO user = ScriptableObject.CreateInstance<PinballPlayerDTO>();
+			user.userName = i == 1 ? "Anne Bonny of the Revenge out of Tortuga" : "Player " + i;
+			dto.users.Add(user);
+		}
+		dto.totalUsers = dto.users.Count;
+		Run("click PlayersMenuOpen");
+
+		// Ten rows of 48 in a window of 400: the long name is broken to fit its 320 (240 pixels at this height).
+		MELVIZOText[] rows = Object.FindObjectsOfType(typeof(MELVIZOText)).Cast<MELVIZOText>().Where(t => t.name == "player(Clone)").ToArray();
+		Assert.Equal(10, rows.Length);
+		MELVIZOText anne = rows.Single(r => r.text.StartsWith("Anne"));
+		Assert.Contains("\n", anne.textComponent.text);
+		Assert.True(anne.rendererCache.bounds.size.x <= anne.width);
+		Assert.DoesNotContain("\n", rows.Single(r => r.text == "Player 2").textComponent.text);
+
+		float top = anne.transform.position.y;
+		Run("drag chooseUserMenu/list 0 100", "wait 6");
+		Assert.Equal(top + 100, anne.transform.position.y, 1);
+		Run("drag chooseUserMenu/list 0 -400", "wait 6");
+		Assert.Equal(top, anne.transform.position.y, 1);
+	}
+
+	[Fact]
 	public void TouchesDriveTheUiAndTheFlippers()
 	{
 		Start(true);
