@@ -180,7 +180,7 @@ public static class Host
 
 	static Vector3 Centre(MELVIZODisplay d) { return d.componentManager.cameraCache.GUICamera.WorldToScreenPoint(d.transform.position); }
 
-	static string F(float v) { return Math.Round(v, 2).ToString(CultureInfo.InvariantCulture); }
+	static string F(float v) { return (Math.Round(v, 2) + 0).ToString(CultureInfo.InvariantCulture); }
 	static string F(Vector3 v) { return F(v.x) + "," + F(v.y) + "," + F(v.z); }
 
 	// What a screen would show, one line each.

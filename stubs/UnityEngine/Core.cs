@@ -195,7 +195,6 @@ namespace UnityEngine
 			Engine.Step(r);
 			return r.handle;
 		}
-		public void StopAllCoroutines() { routines.Clear(); }
 		public void Invoke(string method, float time) { InvokeRepeating(method, time, -1f); }
 		public void InvokeRepeating(string method, float time, float repeatRate)
 		{
@@ -204,7 +203,6 @@ namespace UnityEngine
 		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string method) { invokes.RemoveAll(i => i.method == method); }
 		public bool IsInvoking(string method) { return invokes.Any(i => i.method == method); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object

@@ -13,27 +13,22 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity, centerOfMass;
 		public float mass = 1f, maxAngularVelocity = 7f, sleepVelocity, sleepAngularVelocity;
 		public bool isKinematic, useGravity = true;
-		bool sleeping;
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (mode == ForceMode.Impulse) velocity += force / mass;
 			if (mode == ForceMode.VelocityChange) velocity += force;
-			sleeping = false;
 		}
 		public void Sleep()
 		{
-			sleeping = true;
 			velocity = angularVelocity = Vector3.zero;
 		}
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
+		public void WakeUp() { }
 	}
 
 	public class Collider : Component
 	{
 		public bool isTrigger, enabled = true;
-		public Rigidbody attachedRigidbody { get { return rigidbody; } }
 	}
 
 	public class BoxCollider : Collider

@@ -115,7 +115,6 @@ namespace UnityEngine
 			properties = new Dictionary<string, object>(source.properties);
 		}
 		public void SetVector(string property, Vector4 value) { properties[property] = value; }
-		public Vector4 GetVector(string property) { return properties.TryGetValue(property, out object v) ? (Vector4)v : new Vector4(0, 0, 0, 0); }
 		public void SetFloat(string property, float value) { properties[property] = value; }
 		public float GetFloat(string property) { return properties.TryGetValue(property, out object v) ? (float)v : 0f; }
 	}
@@ -209,11 +208,7 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public class Light : Behaviour
-	{
-		public float intensity = 1f;
-		public Color color = Color.white;
-	}
+	public class Light : Behaviour { }
 
 	public static class LayerMask
 	{

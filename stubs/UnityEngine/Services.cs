@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static bool touchSupported;
 		public static string inputString = "";
 
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && keysBefore.Contains(key); }
 		public static bool GetMouseButton(int button) { return button < 3 && buttons[button]; }
@@ -69,7 +68,7 @@ namespace UnityEngine
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Screen
 	{
@@ -108,7 +107,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static int GetInt(string key) { return values.TryGetValue(key, out object v) && v is int i ? i : 0; }
 		public static string GetString(string key) { return values.TryGetValue(key, out object v) && v is string s ? s : ""; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void Save() { }
 		internal static void Reset() { values.Clear(); }
 	}
