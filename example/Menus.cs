@@ -116,8 +116,7 @@ public static partial class Levels
 		ButtonSprite<CameraMenuOpen>(rootMenu, "CameraMenuOpen");
 		ButtonSprite<PlayersMenuOpen>(rootMenu, "PlayersMenuOpen");
 		ButtonSprite<TableGuideOpen>(rootMenu, "TableGuideOpen");
-		// It has no Start of its own to make its gesture reader.
-		ButtonSprite<QuitButtonInterpreter>(rootMenu, "QuitButtonInterpreter").create();
+		ButtonSprite<QuitButtonInterpreter>(rootMenu, "QuitButtonInterpreter");
 
 		// The mini menus: before a game without or with a user, and after a game.
 		MELVIZODisplay miniMenuIntroNoplayer = Centred(Panel(manager, "miniMenuIntroNoplayer", 320, 144), 16);

@@ -2,6 +2,11 @@ using UnityEngine;
 
 public class QuitButtonInterpreter : MELVIZOInputInterpreterBase
 {
+	void Start()
+	{
+		create();
+	}
+	
 	public override void InputEvents(InputVO inputData)
 	{
 		gestureInterpreter.Interpret(inputData);

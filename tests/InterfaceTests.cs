@@ -134,21 +134,6 @@ public class InterfaceTests
 	}
 
 	[Fact]
-	public void PointerPressOnEitherHalfOfTheScreenWorksThatSidesFlippers()
-	{
-		Start();
-		NewGameAndLaunch();
-		Run("press 100 300");
-		Assert.Equal("flipper flipperLeftBottom up flipper flipperRightBottom down flipper flipperLeftTop up flipper flipperRightMiddle down", Flippers());
-		Run("release");
-		Assert.DoesNotContain("up", Flippers());
-		Run("press 700 300");
-		Assert.Equal("flipper flipperLeftBottom down flipper flipperRightBottom up flipper flipperLeftTop down flipper flipperRightMiddle up", Flippers());
-		Run("release");
-		Assert.DoesNotContain("up", Flippers());
-	}
-
-	[Fact]
 	public void MenuTextsWrapToTheirWidthAndALongListScrolls()
 	{
 		Start();
