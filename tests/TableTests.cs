@@ -86,7 +86,7 @@ public class TableTests
 	public void NudgesPushTheBallAndATiltPastTheLimitLocksTheControls()
 	{
 		Launch();
-		Run("key LeftShift");
+		Run("drag 400 300 200 0");
 		Assert.Contains("moving 2,0,20", Shown());
 		Assert.NotEqual(0f, Camera.main.transform.parent.position.x);
 		Assert.Contains("\"WARNING 1\"", Shown());
