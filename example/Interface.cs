@@ -13,33 +13,9 @@ public static partial class Levels
 	{
 		MELVIZOComponentManager manager = Make<MELVIZOComponentManager>("MELVIZOComponentManager");
 		manager.create();
-		Font font = new Font { name = "DMD" };
+		font = new Font { name = "DMD" };
 		Make<FontManager>("FontManager").fontCache = new[] { font };
 		Make<DMDManager>("DMDManager");
-
-		// A sprite of its texture's size (or of a clipped part of it), with its own copy of the material.
-		MELVIZOSprite Sprite(MELVIZODisplay parent, string name, int width, int height, float clipWidth = 0, float clipHeight = 0)
-		{
-			MELVIZOSprite sprite = parent.AddSprite();
-			sprite.name = name;
-			sprite.material = Art(name);
-			sprite.texture = new Texture2D(width, height);
-			sprite.useTextureClipping = clipWidth > 0;
-			sprite.textureClippingRect = new Rect(0, 0, clipWidth, clipHeight);
-			sprite.create();
-			return sprite;
-		}
-
-		MELVIZOText Text(MELVIZODisplay parent, string name, float characterSize, float width, float height)
-		{
-			MELVIZOText text = parent.AddText();
-			text.name = name;
-			text.font = font;
-			text.characterSize = characterSize;
-			text.setDimensions(width, height);
-			text.create();
-			return text;
-		}
 
 		// Where a display sits in its parent: by a corner in units, or in fractions of the parent's size.
 		void Place(MELVIZODisplay display, Registration registration, Corner corner, float x, float y, bool fraction = false)
@@ -48,12 +24,6 @@ public static partial class Levels
 			display.screenSpatialRegistration = corner;
 			display.convertPositionToPercentageOfParent = fraction;
 			display.setPosition(x, y);
-		}
-
-		void Button<T>(MELVIZODisplay display) where T : MELVIZOInputInterpreterBase
-		{
-			display.AddCollider();
-			display.gameObject.AddComponent<T>();
 		}
 
 		// Black over everything while the table fades in; left on when the UI is first hidden.
@@ -83,18 +53,18 @@ public static partial class Levels
 		Button<DMDInterpreter>(DMDMask);
 		DMDTwoTextLine twoLines = DMDMask.gameObject.AddComponent<DMDTwoTextLine>();
 		twoLines.eventType = Constants.GameEvents.DMD_TWOLINE_TEXT;
-		twoLines.titleTextField = Text(DMDMask, "titleTextField", 2.4f, 480, 30);
+		twoLines.titleTextField = Text(DMDMask, "titleTextField", "", 2.4f, 480, 30);
 		Place(twoLines.titleTextField, Registration.TOP_CENTER, Corner.TOP_LEFT, 0.5f, 0.08f, true);
-		twoLines.scoreTextField = Text(DMDMask, "scoreTextField", 3.2f, 480, 40);
+		twoLines.scoreTextField = Text(DMDMask, "scoreTextField", "", 3.2f, 480, 40);
 		Place(twoLines.scoreTextField, Registration.TOP_CENTER, Corner.TOP_LEFT, 0.5f, 0.36f, true);
-		twoLines.ballTextField = Text(DMDMask, "ballTextField", 1.8f, 480, 22);
+		twoLines.ballTextField = Text(DMDMask, "ballTextField", "", 1.8f, 480, 22);
 		Place(twoLines.ballTextField, Registration.TOP_CENTER, Corner.TOP_LEFT, 0.5f, 0.74f, true);
 
 		// The DMD animations: 64 frames of 512 x 128 in a sheet of 4 columns and 16 rows, each shown on its event.
 		foreach (Constants.GameEvents e in new[] { Constants.GameEvents.DMD_BALL_LOCK_1, Constants.GameEvents.DMD_BALL_LOCK_2,
 			Constants.GameEvents.DMD_BALL_LOCK_3, Constants.GameEvents.DMD_BALL_LOST, Constants.GameEvents.DMD_JACKPOT })
 		{
-			MELVIZOSprite sheet = Sprite(manager, e.ToString(), 2048, 2048, 512, 128);
+			MELVIZOSprite sheet = Sprite(manager, e.ToString(), 2048, 2048, 0, 0, 512, 128);
 			Place(sheet, Registration.TOP_CENTER, Corner.TOP_LEFT, 0.5f, 0.01f, true);
 			DMDScrollingTexture scrolling = sheet.gameObject.AddComponent<DMDScrollingTexture>();
 			scrolling.createEventProxy = true;
@@ -108,7 +78,7 @@ public static partial class Levels
 		countDown.setDimensions(200, 200);
 		Place(countDown, Registration.CENTER, Corner.TOP_LEFT, 0.5f, 0.5f, true);
 		countDown.gameObject.AddComponent<CountDownToPlayController>();
-		MELVIZOText number = Text(countDown, "MELVIZOText", 10, 200, 200);
+		MELVIZOText number = Text(countDown, "MELVIZOText", "", 10, 200, 200);
 		Place(number, Registration.CENTER, Corner.TOP_LEFT, 0.5f, 0.5f, true);
 
 		Menus(manager);

@@ -24,6 +24,44 @@ public static partial class Levels
 		return Make(name, parent, tag).AddComponent<T>();
 	}
 
+	// The UI's one font, made with the FontManager that hands it out.
+	static Font font;
+
+	// A sprite of its texture's size (or of the clipped part of it) at x, y, with its own copy of the material.
+	static MELVIZOSprite Sprite(MELVIZODisplay parent, string name, int width, int height, float x = 0, float y = 0, float clipWidth = 0, float clipHeight = 0)
+	{
+		MELVIZOSprite sprite = parent.AddSprite();
+		sprite.name = name;
+		sprite.material = Art(name);
+		sprite.texture = new Texture2D(width, height);
+		sprite.useTextureClipping = clipWidth > 0;
+		sprite.textureClippingRect = new Rect(0, 0, clipWidth, clipHeight);
+		sprite.setPosition(x, y);
+		sprite.create();
+		return sprite;
+	}
+
+	static MELVIZOText Text(MELVIZODisplay parent, string name, string text, float characterSize, float width, float height, float x = 0, float y = 0)
+	{
+		MELVIZOText field = parent.AddText();
+		field.name = name;
+		field.font = font;
+		field.characterSize = characterSize;
+		field.text = text;
+		field.setDimensions(width, height);
+		field.setPosition(x, y);
+		field.create();
+		return field;
+	}
+
+	static T Button<T>(MELVIZODisplay display, Constants.GameEvents eventType = Constants.GameEvents.NONE) where T : MELVIZOInputInterpreterBase
+	{
+		display.AddCollider();
+		T button = display.gameObject.AddComponent<T>();
+		if (button is ButtonGenericAction action) action.eventType = eventType;
+		return button;
+	}
+
 	// Missing art: a blank material with a blank texture, a sound or clip of a length.
 	static Material Art(string name)
 	{

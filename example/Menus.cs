@@ -2,7 +2,6 @@
 // panel, button and text that its fields and the menu states' Find paths name, built through the
 // MELVIZO classes' own calls. Sizes are in units of an 800-high screen; the panels sit below the DMD.
 using UnityEngine;
-using Object = UnityEngine.Object;
 using Registration = MELVIZODisplay.ObjectSpatialRegistration;
 using Corner = MELVIZODisplay.ScreenSpatialRegistration;
 
@@ -10,7 +9,6 @@ public static partial class Levels
 {
 	static void Menus(MELVIZOComponentManager manager)
 	{
-		Font font = ((FontManager)Object.FindObjectOfType(typeof(FontManager))).fontCache[0];
 		MenuManager menus = Make<MenuManager>("MenuManager");
 
 		// A display of a size at x, y units from its parent's top left corner.
@@ -23,30 +21,6 @@ public static partial class Levels
 			return panel;
 		}
 
-		MELVIZOSprite Sprite(MELVIZODisplay parent, string name, int width, int height, float x = 0, float y = 0)
-		{
-			MELVIZOSprite sprite = parent.AddSprite();
-			sprite.name = name;
-			sprite.material = Art(name);
-			sprite.texture = new Texture2D(width, height);
-			sprite.setPosition(x, y);
-			sprite.create();
-			return sprite;
-		}
-
-		MELVIZOText Text(MELVIZODisplay parent, string name, string text, float width, float height, float x = 0, float y = 0)
-		{
-			MELVIZOText field = parent.AddText();
-			field.name = name;
-			field.font = font;
-			field.characterSize = 2;
-			field.text = text;
-			field.setDimensions(width, height);
-			field.setPosition(x, y);
-			field.create();
-			return field;
-		}
-
 		// A panel centred on the screen below the DMD; with a spacing, its children stacked.
 		T Centred<T>(T panel, float spacing = -1) where T : MELVIZODisplay
 		{
@@ -57,14 +31,6 @@ public static partial class Levels
 			panel.AddLayoutUtility();
 			panel.layoutUtility.spacerY = spacing;
 			return panel;
-		}
-
-		T Button<T>(MELVIZODisplay display, Constants.GameEvents eventType = Constants.GameEvents.NONE) where T : MELVIZOInputInterpreterBase
-		{
-			display.AddCollider();
-			T button = display.gameObject.AddComponent<T>();
-			if (button is ButtonGenericAction action) action.eventType = eventType;
-			return button;
 		}
 
 		T ButtonSprite<T>(MELVIZODisplay parent, string name, float x = 0, float y = 0, Constants.GameEvents eventType = Constants.GameEvents.NONE) where T : MELVIZOInputInterpreterBase
@@ -106,7 +72,7 @@ public static partial class Levels
 		MELVIZOSprite previousButton = Sprite(mainItems, "previousButton", 64, 64, 16, 16);
 		Button<PreviousMenuInterpreter>(previousButton);
 		MELVIZOSprite previousButtonArrowLit = Sprite(previousButton, "previousButtonArrowLit", 64, 64);
-		MELVIZOText usernameMainMenu = Text(mainItems, "usernameMainMenu", "", 480, 48, 0.5f, 0.18f);
+		MELVIZOText usernameMainMenu = Text(mainItems, "usernameMainMenu", "", 2, 480, 48, 0.5f, 0.18f);
 		usernameMainMenu.objectSpatialRegistration = Registration.TOP_CENTER;
 		usernameMainMenu.convertPositionToPercentageOfParent = true;
 
@@ -124,7 +90,7 @@ public static partial class Levels
 		ButtonSprite<PlayersMenuOpen>(miniMenuIntroNoplayer, "PlayersMenuOpen");
 
 		MELVIZODisplay miniMenuIntroHasPlayer = Centred(Panel(manager, "miniMenuIntroHasPlayer", 320, 208), 16);
-		MELVIZOText usernameMiniMenu = Text(miniMenuIntroHasPlayer, "usernameMiniMenu", "", 320, 48);
+		MELVIZOText usernameMiniMenu = Text(miniMenuIntroHasPlayer, "usernameMiniMenu", "", 2, 320, 48);
 		ButtonSprite<NewGameButtonInterpreter>(miniMenuIntroHasPlayer, "NewGameButtonInterpreter");
 		ButtonSprite<PlayersMenuOpen>(miniMenuIntroHasPlayer, "PlayersMenuOpen");
 
@@ -143,8 +109,8 @@ public static partial class Levels
 		gameOverList.layoutUtility.spacerY = 16;
 		ButtonSprite<NewGameButtonInterpreter>(gameOverList, "NewGameButtonInterpreter");
 		ButtonSprite<PlayersMenuOpen>(gameOverList, "PlayersMenuOpen");
-		Text(gameOverList, "blurb1", "Your best score is not on line yet.", 320, 40);
-		Text(gameOverList, "blurb2", "Send it now?", 320, 40);
+		Text(gameOverList, "blurb1", "Your best score is not on line yet.", 2, 320, 40);
+		Text(gameOverList, "blurb2", "Send it now?", 2, 320, 40);
 		ButtonSprite<ButtonGenericAction>(gameOverList, "submit", 0, 0, Constants.GameEvents.SUBMIT_SCORES_ONLINE);
 
 		// High scores: local or on line, five rows of name and score.
@@ -159,10 +125,10 @@ public static partial class Levels
 		for (int i = 1; i <= 5; i++)
 		{
 			MELVIZODisplay row = Panel(scores, "score" + i, 480, 40);
-			Text(row, "username", "", 300, 40);
-			Text(row, "score", "", 180, 40, 300, 0);
+			Text(row, "username", "", 2, 300, 40);
+			Text(row, "score", "", 2, 180, 40, 300, 0);
 		}
-		Text(highScoresMenu, "loading", "LOADING", 480, 40, 0, 320);
+		Text(highScoresMenu, "loading", "LOADING", 2, 480, 40, 0, 320);
 		ButtonSprite<ButtonGenericAction>(highScoresMenu, "submit", 80, 480, Constants.GameEvents.SUBMIT_SCORES_ONLINE);
 
 		// Camera views 1 to 5, each tagged with its view's name, and ball tracking.
@@ -175,13 +141,13 @@ public static partial class Levels
 		MELVIZODisplay createUserMenu = Centred(Panel(manager, "createUserMenu", 480, 560));
 		TextInput(createUserMenu, "username", 80, 0);
 		CheckBox<CheckBoxGeneric>(createUserMenu, "checkbox_online", 130, 72);
-		Text(createUserMenu, "blurb_online", "Your name is also registered on line.", 480, 64, 0, 140);
-		Text(createUserMenu, "blurb_offline", "Your name is kept on this device only.", 480, 64, 0, 140);
+		Text(createUserMenu, "blurb_online", "Your name is also registered on line.", 2, 480, 64, 0, 140);
+		Text(createUserMenu, "blurb_offline", "Your name is kept on this device only.", 2, 480, 64, 0, 140);
 		ButtonSprite<ButtonGenericAction>(createUserMenu, "submit", 80, 220);
-		Text(createUserMenu, "loading", "LOADING", 480, 40, 0, 300);
+		Text(createUserMenu, "loading", "LOADING", 2, 480, 40, 0, 300);
 		MELVIZODisplay createPrompt = Panel(createUserMenu, "prompt", 480, 240, 0, 72);
-		Text(createPrompt, "heading", "", 480, 48);
-		Text(createPrompt, "message", "", 480, 96, 0, 56);
+		Text(createPrompt, "heading", "", 2, 480, 48);
+		Text(createPrompt, "message", "", 2, 480, 96, 0, 56);
 		ButtonSprite<NewGameButtonInterpreter>(createPrompt, "new_game", 80, 168);
 		ButtonSprite<ButtonGenericAction>(createPrompt, "try_again", 80, 168);
 
@@ -191,19 +157,19 @@ public static partial class Levels
 		users.AddMaskUtility();
 		users.maskUtility.scrollingDisplay.AddLayoutUtility();
 		users.maskUtility.scrollingDisplay.layoutUtility.spacerY = 8;
-		Button<ButtonListGenericAction>(Text(users, "player", "", 320, 48));
+		Button<ButtonListGenericAction>(Text(users, "player", "", 2, 320, 48));
 		users.maskUtility.reParentChildren();
 		ButtonSprite<ButtonGenericAction>(chooseUserMenu, "ButtonGenericAction", 80, 480, Constants.GameEvents.CREATE_PLAYER);
 
 		// Sending the score on line, with a new name if the first is refused.
 		MELVIZODisplay submitScoresMenu = Centred(Panel(manager, "submitScoresMenu", 480, 560));
-		Text(submitScoresMenu, "loading", "LOADING", 480, 40, 0, 440);
+		Text(submitScoresMenu, "loading", "LOADING", 2, 480, 40, 0, 440);
 		MELVIZODisplay changeUsername = Panel(submitScoresMenu, "change_username", 480, 144);
 		TextInput(changeUsername, "username", 80, 0);
 		ButtonSprite<ButtonGenericAction>(changeUsername, "submit", 80, 80);
 		MELVIZODisplay submitPrompt = Panel(submitScoresMenu, "prompt", 480, 240, 0, 180);
-		Text(submitPrompt, "heading", "", 480, 48);
-		Text(submitPrompt, "message", "", 480, 96, 0, 56);
+		Text(submitPrompt, "heading", "", 2, 480, 48);
+		Text(submitPrompt, "message", "", 2, 480, 96, 0, 56);
 		ButtonSprite<ButtonGenericAction>(submitPrompt, "try_again", 80, 168);
 
 		MELVIZOSprite tableGuideMenu = Centred(Sprite(manager, "tableGuideMenu", 480, 560));
