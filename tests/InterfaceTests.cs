@@ -49,6 +49,8 @@ public class InterfaceTests
 		Assert.Null(Ui("ballLaunchButton"));
 		Assert.Null(Ui("DMDMask"));
 		Assert.Null(Ui("fadePlane"));
+		Assert.Same(((FontManager)Object.FindObjectOfType(typeof(FontManager))).fontCache[0], FontManager.getFont("DMD"));
+		Assert.Null(FontManager.getFont("none"));
 	}
 
 	[Fact]
