@@ -278,11 +278,9 @@ namespace UnityEngine
 			root.parentField = null;
 			root.localPosition = top.transform.position;
 			root.localRotation = top.transform.rotation;
-			foreach (Component copy in copies) Made(copy);
+			foreach (Component copy in copies) Engine.Made(copy);
 			return (Object)map[original];
 		}
-
-		static void Made(Component c) { Engine.Made(c); }
 
 		static object Remap(object value, Dictionary<object, object> map)
 		{
