@@ -72,7 +72,7 @@ public class AudioSourceExtended : MonoBehaviour
 		audioPlayer.clip 					= DTO.clip;
 		audioPlayer.pitch 					= DTO.pitch;
 		audioPlayer.loop 					= mustLoop = DTO.mustLoop;
-		audioPlayer.volume 					= DTO.volume;
+		audioPlayer.volume 					= volume = DTO.volume;
 		onCompleteRequired					= DTO.onCompleteRequired;
 		
 		fadeInTime = DTO.fadeInTime;
@@ -119,6 +119,7 @@ public class AudioSourceExtended : MonoBehaviour
 	}
 
 	public void Stop(){
+		mustCalculateCompleted = false;
 		if( fadeOutTime > 0 ){
 			Holoville.HOTween.HOTween.To(audioPlayer,fadeOutTime,new Holoville.HOTween.TweenParms()
 			                                .Prop( "volume", 0)
@@ -131,6 +132,7 @@ public class AudioSourceExtended : MonoBehaviour
 	}
 	
 	private void AudioCompleted(){
+		audioPlayer.Stop();
 		IsPlaying = false;
 		if(onCompleteReceiver != null){
 			onCompleteReceiver(true);
@@ -152,7 +154,7 @@ public class AudioSourceExtended : MonoBehaviour
 			if( Time.time > delayTimeMax ){
 				mustCalculateDelay = false;
 				Play();
-				enabled = false;
+				enabled = mustCalculateCompleted;
 			}
 		}
 		

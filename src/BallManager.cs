@@ -36,6 +36,10 @@ public class BallManager : MonoBehaviour
 		
 		enabled = false;
 	}
+
+	void OnDestroy() {
+		EventManager.gameEvent -= OnGameEvent;
+	}
 	
 	public void Update () {
 		_machine.update();

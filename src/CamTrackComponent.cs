@@ -29,6 +29,11 @@ public class CamTrackComponent : MonoBehaviour
 		
 		
 	}
+
+	private void OnDestroy()
+	{
+		EventManager.gameEvent -= OnGameEvent;
+	}
 	
 	private void OnGameEvent(EventForGame eventFromGame)
 	{

@@ -93,6 +93,11 @@ public class CameraMainController : MonoBehaviour
 		gameObject.active			= false;
 	}
 
+	private void OnDestroy()
+	{
+		EventManager.gameEvent		-= OnGameEvent;
+	}
+
 	void OnApplicationReady() {
 		gameObject.active=true;
 		//make this value available in the game settings menu data transfer

@@ -14,6 +14,11 @@ public class CatController : MonoBehaviour
 	{
 		EventManager.gameEvent+=OnGameEvent;	
 	}
+
+	private void OnDestroy()
+	{
+		EventManager.gameEvent-=OnGameEvent;
+	}
 	
 	public void OnGameEvent(EventForGame gameEvent){
 		

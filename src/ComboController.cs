@@ -39,6 +39,11 @@ public class ComboController : MonoBehaviour
 		sfxChannel.clip=comboAudio;
 	}
 
+	private void OnDestroy()
+	{
+		EventManager.gameEvent -=OnGameEvent;
+	}
+
 	public void OnGameEvent(EventForGame eventFromGame)
 	{
 		if(eventFromGame.eventType==Constants.GameEvents.BALL_READY)

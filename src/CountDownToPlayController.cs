@@ -36,6 +36,11 @@ public class CountDownToPlayController : MonoBehaviour
 		// Hidden until a countdown starts.
 		textItem.gameObject.active=false;
 	}
+
+	void OnDestroy()
+	{
+		EventManager.gameEvent-=OnGameEvent;
+	}
 	
 	public void OnGameEvent(EventForGame gameEvent)
 	{

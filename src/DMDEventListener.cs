@@ -14,6 +14,11 @@ public class DMDEventListener : MonoBehaviour
         EventManager.gameEvent += OnGameEvent;
     }
 
+    private void OnDestroy()
+    {
+        EventManager.gameEvent -= OnGameEvent;
+    }
+
     private void OnGameEvent(EventForGame eventFromGame)
     {
         if (eventFromGame.eventType == eventType)

@@ -39,7 +39,8 @@ public class DMDManager : MonoBehaviour
     public void CreateEventListenerProxy(IDMDItem DMDItemRef, Constants.GameEvents eventType)
     {
         GameObject newProxy = new GameObject("Event Listener Proxy");
-        newProxy.transform.parent = this.transform;
+        // Under its item, so the proxy goes with it.
+        newProxy.transform.parent = ((Component)DMDItemRef).transform;
         DMDEventListener listener = newProxy.AddComponent<DMDEventListener>();
         listener.target = DMDItemRef;
         listener.eventType = eventType;

@@ -42,6 +42,11 @@ public class DMDTwoTextLine : MonoBehaviour, IDMDItem
 	
 		enabled = false;
 	}
+
+	void OnDestroy()
+	{
+		EventManager.gameEvent -= OnGameEvent;
+	}
 	
 	private void OnGameEvent(EventForGame eventFromGame)
 	{
@@ -67,7 +72,7 @@ public class DMDTwoTextLine : MonoBehaviour, IDMDItem
 				useAnimationQue = true;
 				SendToManager();
 
-			}else if(eventFromGame.data_string_1 != scoreVO[animationQueuedItemsIndex -1].textLine1)
+			}else if(animationQueuedItemsIndex < scoreVO.Length && eventFromGame.data_string_1 != scoreVO[animationQueuedItemsIndex -1].textLine1)
 			{
 				DMDTwoTextLineVO tmpVO = scoreVO[ animationQueuedItemsIndex];
 				tmpVO.textLine1 = eventFromGame.data_string_1;

@@ -27,6 +27,11 @@ public class ExtraBallController : MonoBehaviour
 		gameEvent.eventType=Constants.GameEvents.EXTRA_BALL_ACCUIRED;
 		enabled=false;
 	}
+
+	private void OnDestroy()
+	{
+		EventManager.gameEvent-=OnGameEvent;
+	}
 	
 	
 	// Update is called once per frame

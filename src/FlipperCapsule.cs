@@ -68,6 +68,7 @@ public class FlipperCapsule : MonoBehaviour
 		rigidbody.centerOfMass=Vector3.zero;
 		// Starts on the return motor so the flipper rests against its limit.
 		joint.motor=jointMotor2;
+		joint.useMotor=true;
 		
 
 	}

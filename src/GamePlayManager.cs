@@ -48,6 +48,12 @@ public class GamePlayManager : MonoBehaviour
 		screenWidth = Screen.width;
 		screenHeight = Screen.height;
 	}
+
+	void OnDestroy() {
+		EventManager.gameEvent -= OnGameEvent;
+		InputManager.inputController.peripheralInputEvent -= OnPeripheralInputEvent;
+		InputManager.inputController.screenInputEvent -= OnScreenInputEvent;
+	}
 	
 	// Update is called once per frame
 	void Update () {

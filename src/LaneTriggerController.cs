@@ -48,6 +48,11 @@ public class LaneTriggerController : MonoBehaviour
 		gameEvent.eventType=Constants.GameEvents.BALL_SAVE_ACCUIRED;
 		enabled=false;
 	}
+
+	private void OnDestroy()
+	{
+		EventManager.gameEvent-=OnGameEvent;
+	}
 	
 	// Update is called once per frame
 	private void Update () {

@@ -23,8 +23,8 @@ public class MELVIZOClippingUtility : MonoBehaviour {
 		Shader s = Shader.Find("Unlit/Unlit-Color-Alpha-Clip");
 		MELVIZOSprite[] children = gameObject.GetComponentsInChildren<MELVIZOSprite>();
 		for(var i = 0; i < children.Length; i++){
-			children[i].rendererCache.sharedMaterial.shader = s;
-			children[i].rendererCache.sharedMaterial.SetVector("_Clip", display.viewportSpaceVector);
+			children[i].rendererCache.material.shader = s;
+			children[i].rendererCache.material.SetVector("_Clip", display.viewportSpaceVector);
 		}
 
 		s = Shader.Find("Unlit/Unlit-Color-Alpha-Clip-Text");

@@ -20,7 +20,7 @@ public class MELVIZOComponentManager : MELVIZODisplay{
 	public MELVIZOInputNetwork inputNetwork;//reference to MELVIZOInputNetwork which must be located on same game object as the script
 
 	private void Awake(){
-		cameraCache.gameObject.active = false;//don't render anything until we know the game is ready to display graphics - activated in OnApplicationReady
+		if(cameraCache != null) cameraCache.gameObject.active = false;//don't render anything until we know the game is ready to display graphics - activated in OnApplicationReady
 		if(Application.isPlaying){
 			if(!firstInstance){
 				DontDestroyOnLoad(this);
@@ -42,6 +42,10 @@ public class MELVIZOComponentManager : MELVIZODisplay{
 		}else{
 			create();//this should only first be called when in design mode
 		}
+	}
+
+	private void OnDestroy(){
+		EventManager.gameEvent -= new EventManager.GameEventHandler (this.OnGameEvent);
 	}
 
 	public override void create(){
@@ -103,7 +107,7 @@ public class MELVIZOComponentManager : MELVIZODisplay{
 		scaleFromWidth = currentScreenWidth / screenWidth;
 		scaleFromWidth = scaleFromWidth > 1 ? 1 : scaleFromWidth;
 		if(scaleFromHeight < .5f){
-			scaleFromWidth = .5f;
+			scaleFromHeight = .5f;
 		}
 		setDimensions(currentScreenWidth, currentScreenHeight);
 

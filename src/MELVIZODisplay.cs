@@ -335,7 +335,7 @@ public class MELVIZODisplay : MonoBehaviour, System.IComparable<MELVIZODisplay> 
 		 
 		
 		// if there are childrens minus the transformCache.position of this root class
-		if(displayList.Count != 0) { 
+		if(count != 0) { 
 			displayListRect.x = left;
 			displayListRect.y = bottom;
 			displayListRect.width = Mathf.Abs(right - left);

@@ -29,6 +29,10 @@ public class MELVIZOInputNetwork : MonoBehaviour {
 	private void Start () {
 		InputManager.inputController.screenInputEvent += OnScreenInputEvent;
 	}
+
+	private void OnDestroy () {
+		InputManager.inputController.screenInputEvent -= OnScreenInputEvent;
+	}
 	
 	public void OnScreenInputEvent (InputEventDTO eventParams) {
 		int eventLength = eventParams.screenVOActiveCount;

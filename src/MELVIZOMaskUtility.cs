@@ -254,7 +254,7 @@ public class MELVIZOMaskUtility : MELVIZOInputInterpreterBase
 
 				// Raises the target by the size of the negative distance, e.g. -25 moves it up 25
 				// and resets the distance to 0.
-				interpolatedPosition.y += Mathf.Abs(scrollDistanceCurrent);
+				interpolatedPosition.y -= scrollDistanceCurrent;
 				scrollDistanceCurrent = 0;
 				HOTween.To(scrollingDisplay.transformCache,
 					0.3f,
@@ -321,7 +321,7 @@ public class MELVIZOMaskUtility : MELVIZOInputInterpreterBase
 				//stop update from lerping
 				enabled = false;
 
-				interpolatedPosition.y += Mathf.Abs(scrollDistanceCurrent);
+				interpolatedPosition.y -= scrollDistanceCurrent;
 				scrollDistanceCurrent = 0;
 				HOTween.To(scrollingDisplay.transformCache,
 					0.3f,

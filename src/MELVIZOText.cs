@@ -138,7 +138,7 @@ public class MELVIZOText : MELVIZODisplay
 			//check if words so far are gettin to damn long
 			float currentWordsWidth = textComponent.renderer.bounds.size.x;
 
-			if (currentWordsWidth > width)
+			if (i > 0 && currentWordsWidth > width)
 			{
                 //takes off the word just added cause it's TOO FUGGING LONG!  THE NERVE!!!
                 currentWordString = currentWordString.Substring(0, currentWordString.Length - currentWord.Length);
@@ -165,9 +165,10 @@ public class MELVIZOText : MELVIZODisplay
 
 		if (autoSizeWindowHeight)
 		{
-			// Dividing by scaleFromHeight returns to unscaled units: bounds 60 high at scale 2
-			// give height 30.
-			setDimensions(windowRect.width, textFieldSize.y / componentManager.scaleFromHeight);
+			// Dividing by the scale the characters were sized with returns to unscaled units:
+			// bounds 60 high at scale 2 give height 30.
+			float scale = useScalingFromHeight ? componentManager.scaleFromHeight : (useScalingFromWidth ? componentManager.scaleFromWidth : 1);
+			setDimensions(windowRect.width, textFieldSize.y / scale);
 		}
 		else
 		{

@@ -82,14 +82,14 @@ public class MaterialHighlightController : MonoBehaviour
 		}else{
 			// We have a tween reference means we are/were tweening
 			if(!infiniteYoYo){
-				if( isLoopingTween != infiniteYoYo ){
+				if( isLoopingTween != infiniteYoYo || tweenReferenceMotion.duration != animateTime ){
 					//Reset and change tween based on NEW animation time
 					tweenReferenceMotion.ResetAndChangeParms(Holoville.HOTween.TweenType.To,animateTime,tweenParamsOnce);
 				}else{
 					tweenReferenceMotion.Restart();
 				}
 			}else{
-				if( isLoopingTween != infiniteYoYo ){
+				if( isLoopingTween != infiniteYoYo || tweenReferenceMotion.duration != animateTime ){
 					//Reset and change tween based on NEW animation time
 					tweenReferenceMotion.ResetAndChangeParms(Holoville.HOTween.TweenType.To,animateTime,tweenParamsYoYo);
 				}else{

@@ -119,9 +119,9 @@ public class MenuHighScore : SKState<MenuManager>
 		wwwutil.AddField("api_key","YOUR_API_KEY");
 		wwwutil.AddField("game_id","YOUR_GAME_ID");
 		wwwutil.AddField("response", "JSON");
-		wwwutil.AddField("order ","desc");
+		wwwutil.AddField("order","desc");
 		wwwutil.AddField("order_by","score");
-		wwwutil.AddField("limit ","5");
+		wwwutil.AddField("limit","5");
 		wwwutil.receiver = OnDataReceived;
 		wwwutil.Send();   		
 	}

@@ -38,6 +38,11 @@ public class MissionModesController : MonoBehaviour
         enabled = false;
     }
 
+	void OnDestroy()
+	{
+		EventManager.gameEvent -= OnGameEvent;
+	}
+
     public void OnGameEvent(EventForGame eventFromGame)
     {
         if(eventFromGame.eventType == Constants.GameEvents.NEW_GAME)

@@ -116,7 +116,7 @@ public class MouseKeyboardInput : InputControllerBase{
 					i++;
 				}
 				
-				if(Input.GetKeyUp(keyCodes[j])){
+				if(i < inputEventDTO.peripheralVOCOllectionLength && Input.GetKeyUp(keyCodes[j])){
 					vo = inputEventDTO.peripheralVOCollection[i];
 					vo.InUse = true;
 					vo.phase = TouchPhase.Ended;

@@ -13,13 +13,14 @@ public class MultiBallState : SKState<BallManager>
 	
 	private float MultiBallTimeMax;
 	private float MultiBallTime = 60;
+	private Coroutine delayToBegin;
 	
 	public override void begin()
 	{
 		gameEvent.eventType = Constants.GameEvents.MULTI_BALL_STARTED;
 		EventManager.dispatchGameEvent( gameEvent );
 		
-		_machine.context.StartCoroutine(DelayToBegin());
+		delayToBegin = _machine.context.StartCoroutine(DelayToBegin());
 	}
 	
 	// give the table signal time to shutdown before reenable the balls
@@ -84,6 +85,7 @@ public class MultiBallState : SKState<BallManager>
 		gameEvent.eventType = Constants.GameEvents.MULTI_BALL_ENDED;
 		EventManager.dispatchGameEvent( gameEvent );
 		
+		_machine.context.StopCoroutine(delayToBegin);
 		_machine.context.enabled = false;
 		
 		// empty balls left in play

@@ -16,6 +16,11 @@ public class MultiplierRampController : MonoBehaviour
 		EventManager.gameEvent += OnGameEvent;
 	}
 
+	private void OnDestroy()
+	{
+		EventManager.gameEvent -= OnGameEvent;
+	}
+
 	public void OnGameEvent(EventForGame eventFromGame)
 	{
 		switch (eventFromGame.eventType)

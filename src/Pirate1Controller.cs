@@ -111,6 +111,7 @@ public class Pirate1Controller : MonoBehaviour
         {
             if (!animationCache.IsPlaying("sword_attack_1_v1"))
             {
+                currentState = pirate_states.ON_GAURD;
                 OnGaurdIdle();
             }
         }

@@ -80,6 +80,7 @@ public class Pirate2Controller : MonoBehaviour
         {
             if (!animationCache.IsPlaying("sword_attack_1_v2"))
             {
+                currentState = pirate_states.ON_GAURD;
                 OnGaurdIdle();
             }
         }

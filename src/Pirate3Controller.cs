@@ -15,6 +15,11 @@ public class Pirate3Controller : MonoBehaviour
 		EventManager.gameEvent += OnGameEvent;
 		enabled = false;
 	}
+
+	private void OnDestroy()
+	{
+		EventManager.gameEvent -= OnGameEvent;
+	}
 	public void OnGameEvent(EventForGame eventFormGame)
 	{
 		if (eventFormGame.eventType == Constants.GameEvents.LAUNCH_BALL)

@@ -31,6 +31,11 @@ public class PirateBumpersController : MonoBehaviour
         enabled = false;
     }
 
+    private void OnDestroy()
+    {
+        EventManager.gameEvent -= OnGameEvent;
+    }
+
 	public void OnGameEvent(EventForGame eventFromGame)
 	{
 		if (eventFromGame.eventType == Constants.GameEvents.NEW_GAME)

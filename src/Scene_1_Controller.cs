@@ -44,6 +44,11 @@ public class Scene_1_Controller : MonoBehaviour
 		componentManager =(MELVIZOComponentManager)FindObjectOfType(typeof(MELVIZOComponentManager));
 		menuController = (MenuManager)FindObjectOfType( typeof(MenuManager) );
 	}
+
+	void OnDestroy()
+	{
+		EventManager.gameEvent -= 				OnGameEvent;
+	}
 	
 	private void OnApplicationReady()
 	{

@@ -25,6 +25,11 @@ public class TableLightController : MonoBehaviour {
 		
 		EventManager.gameEvent += OnGameEvent;
 	}
+
+	void OnDestroy()
+	{
+		EventManager.gameEvent -= OnGameEvent;
+	}
 	
 	public void OnGameEvent( EventForGame eventFormGame )
 	{
@@ -155,7 +160,7 @@ public class TableLightController : MonoBehaviour {
 		
 		// blick from each group synch with ModoIndexCurrent
 		for(int gcount = 0; gcount < lightItems.Count; gcount++ ){
-			if ( currentIndex < lightItems.Count-1 ){
+			if ( currentIndex < lightItems.Count ){
 				lightItems[ currentIndex ].Blick(1f);
 			}
 			currentIndex += ModoIndexMax;

@@ -29,6 +29,10 @@ public class TreasureChestController : MonoBehaviour
 		jackpotAudioDTO.clip = sfxJackpot;
 		jackpotAudioDTO.startDelayTime = 0.8f;
 	}
+
+	void OnDestroy() {
+		EventManager.gameEvent -= OnGameEvent;
+	}
 	
 	public void OnGameEvent( EventForGame eventFromGame ){
 		if( eventFromGame.eventType == Constants.GameEvents.MULTI_BALL_STARTED ){

@@ -16,6 +16,10 @@ public class WishingWellController : MonoBehaviour
 		_machine = new SKStateMachine<WishingWellController>(this, new WishingWellPhase1());
 		EventManager.gameEvent += OnGameEvent;
 	}
+
+	void OnDestroy() {
+		EventManager.gameEvent -= OnGameEvent;
+	}
 	
 	public void OnGameEvent( EventForGame eventFromGame ){
 		if( eventFromGame.eventType == Constants.GameEvents.NEW_GAME ){

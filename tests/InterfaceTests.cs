@@ -89,6 +89,16 @@ public class InterfaceTests
 		Assert.StartsWith("ui MELVIZOComponentManager/DMDMask/titleTextField at 430,", Ui("DMDMask/titleTextField"));
 		Run("click DMDMask");
 		Assert.Equal("ui MELVIZOComponentManager/DMDMask at 400,546", Ui("DMDMask"));
+
+		// More lines than the queue's twenty slots while it runs, as the table's parts send them.
+		EventForGame line = new EventForGame { eventType = Constants.GameEvents.DMD_TWOLINE_TEXT };
+		for (int i = 0; i < 21; i++)
+		{
+			line.data_string_1 = "LINE " + i;
+			EventManager.dispatchGameEvent(line);
+		}
+		Run("wait 40");
+		Assert.Contains("\"TOTAL SCORE\" | ", Dmd());
 	}
 
 	[Fact]
@@ -144,7 +154,7 @@ public class InterfaceTests
 		for (int i = 1; i <= 9; i++)
 		{
 			PinballPlayerDTO user = ScriptableObject.CreateInstance<PinballPlayerDTO>();
-			user.userName = i == 1 ? "Anne Bonny of the Revenge out of Tortuga" : "Player " + i;
+			user.userName = i == 1 ? "Anne Bonny of the Revenge out of Tortuga" : i == 9 ? "MaryReadOfTheRangerOutOfNassau" : "Player " + i;
 			dto.users.Add(user);
 		}
 		dto.totalUsers = dto.users.Count;
@@ -157,6 +167,8 @@ public class InterfaceTests
 		Assert.Contains("\n", anne.textComponent.text);
 		Assert.True(anne.rendererCache.bounds.size.x <= anne.width);
 		Assert.DoesNotContain("\n", rows.Single(r => r.text == "Player 2").textComponent.text);
+		// A first word wider than the row stays on its one line.
+		Assert.Equal("MaryReadOfTheRangerOutOfNassau", rows.Single(r => r.text.StartsWith("Mary")).textComponent.text);
 
 		float top = anne.transform.position.y;
 		Run("drag chooseUserMenu/list 0 100", "wait 6");

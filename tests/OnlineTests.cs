@@ -166,7 +166,7 @@ public class OnlineTests
 			Assert.Equal("Ann", Text(shown, "highScoresMenu/list/score1/username"));
 			Assert.Null(Text(shown, "highScoresMenu/submit"));
 			Assert.Equal(0, ApplicationFactory.DTO.users[0].onlineSubmitPending);
-			Assert.Contains("\"Guest\"", server.Post("getBestScores", "limit ", "5"));
+			Assert.Contains("\"Guest\"", server.Post("getBestScores", "limit", "5"));
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -73,7 +74,8 @@ public class TableTests
 		Launch();
 		Run("keydown LeftControl");
 		Assert.Contains("flipper flipperLeftTop up", Shown());
-		Assert.True(Find<GamePlayManager>().flipperLeftBottom.GetComponent<HingeJoint>().motor.targetVelocity > 0);
+		HingeJoint joint = Find<GamePlayManager>().flipperLeftBottom.GetComponent<HingeJoint>();
+		Assert.True(joint.useMotor && joint.motor.targetVelocity > 0);
 		Run("keyup LeftControl");
 		Assert.Contains("flipper flipperLeftBottom down", Shown());
 		Run("press 700 300");
@@ -236,8 +238,40 @@ public class TableTests
 		Assert.Contains(events, e => e.StartsWith("DMD_BALL_LOCK_3"));
 		Run("wait 8");
 		Assert.Equal(3, Host.Show().Count(l => l.StartsWith("ball ")));
-		Run("wait 60");
+		Run("hit TreasureChestController", "wait 1");
+		Assert.True(Playing("sfxJackpot"));
+		Run("wait 3");
+		// The jackpot's delayed sound has ended and freed its channel.
+		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(AudioSourceExtended)).Cast<AudioSourceExtended>(), a => a.IsPlaying && !a.mustLoop);
+		Run("wait 56");
 		Assert.Contains(events, e => e.StartsWith("MULTI_BALL_ENDED"));
+	}
+
+	[Fact]
+	public void ATiltAsMultiBallBeginsEndsIt()
+	{
+		Launch();
+		Run("hit WishingWellController");
+		for (int i = 0; i < 5; i++) Run("wait 2.5", "hit WishingWellController");
+		Run("key RightShift", "key LeftShift", "key Space", "wait 3");
+		Assert.Contains(events, e => e.StartsWith("MULTI_BALL_ENDED"));
+		Assert.DoesNotContain("light jackpotLight", Shown());
+	}
+
+	[Fact]
+	public void GoingBackToTheIntroAndTheTableAgainLeavesNothingListeningForTheOldTable()
+	{
+		Launch();
+		ApplicationFactory.LoadLevel(0);
+		Run("wait 1");
+		while (Engine.loadedLevel != 1) Engine.Frame();
+		Run("wait 20");
+		System.Delegate handlers = (System.Delegate)typeof(EventManager).GetField("gameEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		foreach (System.Delegate handler in handlers.GetInvocationList())
+		{
+			Object listener = handler.Target is DMDEventListener proxy ? (Object)proxy.target : handler.Target as Object;
+			Assert.True(listener || handler.Target is TableTests, handler.Method.DeclaringType + " of a destroyed object");
+		}
 	}
 
 	[Fact]

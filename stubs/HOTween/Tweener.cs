@@ -70,7 +70,8 @@ namespace Holoville.HOTween
 		internal readonly object target;
 		internal UpdateType updateType;
 		internal bool killed;
-		float duration, delay, overshoot;
+		public float duration { get; private set; }
+		float delay, overshoot;
 		EaseType ease;
 		int loops;
 		LoopType loopType;

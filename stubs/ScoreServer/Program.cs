@@ -56,11 +56,10 @@ app.MapPost("/api/createScore", async (HttpRequest request) =>
 	return Answer(new { success = "The score was recorded." });
 });
 
-// The game sends "limit " with a trailing space; "limit" is accepted too.
 app.MapPost("/api/getBestScores", async (HttpRequest request) =>
 {
 	IFormCollection form = await request.ReadFormAsync();
-	string limitText = form.ContainsKey("limit ") ? form["limit "].ToString() : form["limit"].ToString();
+	string limitText = form["limit"].ToString();
 	int limit;
 	lock (gate)
 	{

@@ -195,6 +195,11 @@ namespace UnityEngine
 			Engine.Step(r);
 			return r.handle;
 		}
+		public void StopCoroutine(Coroutine routine)
+		{
+			Routine r = routines.Find(x => x.handle == routine);
+			if (r != null) { r.done = routine.done = true; routines.Remove(r); }
+		}
 		public void Invoke(string method, float time) { InvokeRepeating(method, time, -1f); }
 		public void InvokeRepeating(string method, float time, float repeatRate)
 		{
