@@ -32,7 +32,7 @@ public class ApplicationFactory : MonoBehaviour
 	}
 
 	private void create(){
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Screen.orientation = ScreenOrientation.AutoRotation;
 		Screen.autorotateToLandscapeLeft = true;
 		Screen.autorotateToLandscapeRight = true;
@@ -43,16 +43,16 @@ public class ApplicationFactory : MonoBehaviour
 		Holoville.HOTween.HOTween.defUpdateType = Holoville.HOTween.UpdateType.Update;
 		
 		// CREATE ALL Custom Application Global Managers/Controllers
-		processManager 		= gameObject.AddComponent<ProcessManager>() as ProcessManager;
-		inputManager 		= gameObject.AddComponent<InputManager>() as InputManager;
+		processManager 		= gameObject.AddComponent<ProcessManager>();
+		inputManager 		= gameObject.AddComponent<InputManager>();
 
 		//Static Classes dont have to inherit from monobehaviors and can be of type UnityEngine.ScriptableObject - more clean
-		audioManager 		= ScriptableObject.CreateInstance<AudioManager>() as AudioManager;		
-		eventManager		= ScriptableObject.CreateInstance<EventManager>() as EventManager;
+		audioManager 		= ScriptableObject.CreateInstance<AudioManager>();		
+		eventManager		= ScriptableObject.CreateInstance<EventManager>();
 
 
 		// FLAGED AS SET
-		DTO = gameObject.AddComponent<ApplicationDataDTO>() as ApplicationDataDTO;
+		DTO = gameObject.AddComponent<ApplicationDataDTO>();
 		firstInstance = true;
 		StartFrameDelay();
 	}

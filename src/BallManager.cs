@@ -90,7 +90,7 @@ public class BallManager : MonoBehaviour
 	}
 	
 	public void NudgeHorizontal(float polarity){
-		for(int i=0; i<3; i++){
+		for(int i=0; i<ballCollection.Length; i++){
 			PinBallBall pinBall = ballCollection[i];
 			if( pinBall.enabled ){
 				pinBall.NudgeHorizontal(polarity);
@@ -99,7 +99,7 @@ public class BallManager : MonoBehaviour
 	}
 	
 	public void NudgeVertical(float polarity){
-		for(int i=0; i<3; i++){
+		for(int i=0; i<ballCollection.Length; i++){
 			PinBallBall pinBall = ballCollection[i];
 			if( pinBall.enabled ){
 				pinBall.NudgeVertical(polarity);
@@ -109,7 +109,7 @@ public class BallManager : MonoBehaviour
 	
 	public void LaunchABall(){
 		
-		for(int i=0; i<3; i++){
+		for(int i=0; i<ballCollection.Length; i++){
 			PinBallBall pinBall = ballCollection[i];
 			if( !pinBall.enabled ){
 				ballInPlayCount ++;
@@ -128,7 +128,7 @@ public class BallManager : MonoBehaviour
 	}
 	
 	public void HabiTrailCollision(GameObject ballReference, bool EnterExit){
-		for(int i=0; i<3; i++){
+		for(int i=0; i<ballCollection.Length; i++){
 			
 			if( ballReference.CompareTag( ballCollection[i].gameObject.tag ) ){
 				ballCollection[i].HabiTrailCollision(EnterExit);
@@ -137,7 +137,7 @@ public class BallManager : MonoBehaviour
 	}
 	
 	public void DeactivateBall(GameObject ballReference){
-		for(int i=0; i<3; i++){
+		for(int i=0; i<ballCollection.Length; i++){
 			if( ballReference.CompareTag( ballCollection[i].gameObject.tag ) ){
 				ballCollection[i].SetBallActivation(false);
 				ballInPlayCount --;
@@ -147,7 +147,7 @@ public class BallManager : MonoBehaviour
 	}
 	
 	public GameObject GetActiveBall(){
-		for(int i=0; i<3; i++){
+		for(int i=0; i<ballCollection.Length; i++){
 			if(ballCollection[i].enabled == true ){
 				return ballCollection[i].gameObject;
 			}
@@ -156,7 +156,7 @@ public class BallManager : MonoBehaviour
 	}
 	
 	public PinBallBall GetBallViaTag(GameObject ballReference){
-		for(int i=0; i<3; i++){
+		for(int i=0; i<ballCollection.Length; i++){
 			if( ballReference.CompareTag( ballCollection[i].gameObject.tag ) ){
 				return ballCollection[i];
 			}

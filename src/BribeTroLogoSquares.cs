@@ -64,14 +64,14 @@ public class BribeTroLogoSquares : MonoBehaviour {
 			if (items[i].hasTrail) items[i].trail.time = 0;
 		}
 		
-		((TrailRenderer)items[1].trail).sharedMaterial.mainTexture = oldParticle;
+		items[1].trail.sharedMaterial.mainTexture = oldParticle;
 		
 		for (int i = 0; i < XYZUnitCount; i++) {
 			for (int j = 0; j < XYZUnitCount; j++) {
 				for (int k = 0; k < XUnitCount; k ++) {
 					if (k == 0 || k == (XUnitCount-1) || j == 0 || j == (XYZUnitCount-1) || i == 0 || i ==(XYZUnitCount-1)) {
 						if (items[count].hasTrail) {
-							((TrailRenderer)items[count].trail).enabled = true;
+							items[count].trail.enabled = true;
 						}
 					}
 					
@@ -153,7 +153,7 @@ public class BribeTroLogoSquares : MonoBehaviour {
 	}
 	
 	private void Animate2() {
-		((TrailRenderer)items[1].trail).sharedMaterial.mainTexture = newParticle;
+		items[1].trail.sharedMaterial.mainTexture = newParticle;
 		
 		HOTween.To( Camera.main.transform , .25f , new TweenParms().Prop( "position" , new Vector3(0f,-1f,-23.6f) ).Loops( 2 , LoopType.Yoyo ) );
 		

@@ -28,7 +28,7 @@ public class DMDTwoTextLine : MonoBehaviour, IDMDItem
 
 	void Start()
 	{
-		for(int i = 0; i < 20; i ++ )
+		for(int i = 0; i < scoreVO.Length; i ++ )
 		{
 			scoreVO[i] = new DMDTwoTextLineVO();
 		}

@@ -5,7 +5,7 @@ public class InputManager : MonoBehaviour
 	public static InputControllerBase inputController;
 
 	void OnEnable(){
-		inputController = Input.touchSupported ? gameObject.AddComponent<TouchInput>() as InputControllerBase : gameObject.AddComponent<MouseKeyboardInput>();
+		inputController = Input.touchSupported ? gameObject.AddComponent<TouchInput>() : gameObject.AddComponent<MouseKeyboardInput>();
 		ProcessManager.processItems.Add(inputController);
 	}
 }

@@ -148,7 +148,7 @@ public class MELVIZOComponentManager : MELVIZODisplay{
 			int i;
 			Texture2D[] atlasedSprites = new Texture2D[spritesList.Count];
 			for(i = 0; i < spritesList.Count; i++){
-				atlasedSprites[i] = (Texture2D)spritesList[i].texture;
+				atlasedSprites[i] = spritesList[i].texture;
 			}
 			Rect[] spriteCoordinates = spriteAtlasTexture.PackTextures(atlasedSprites, 10, spriteAtlasMaxSize);//increase padding - startup screens turned out over-sized
 			spriteAtlasTexture.Apply();

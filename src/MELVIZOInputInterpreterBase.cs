@@ -19,7 +19,7 @@ public class MELVIZOInputInterpreterBase : MonoBehaviour {
 	public virtual void create () {
 		transformCache = transform;
 		gesture = ScriptableObject.CreateInstance<Gesture>();
-		gestureInterpreter = ScriptableObject.CreateInstance<GestureInterpreter>() as GestureInterpreter;
+		gestureInterpreter = ScriptableObject.CreateInstance<GestureInterpreter>();
 		gestureInterpreter.setGesture(gesture);
 	}
 	

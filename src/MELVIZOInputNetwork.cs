@@ -22,7 +22,7 @@ public class MELVIZOInputNetwork : MonoBehaviour {
 		layerMask = 1 << LayerMask.NameToLayer("OrthographicRendered");	
 		
 		for(int i=0;i<5;i++) {
-			touchItems.Add(ScriptableObject.CreateInstance<InputTargetStorage>() as InputTargetStorage);
+			touchItems.Add(ScriptableObject.CreateInstance<InputTargetStorage>());
 		}
 	}
 	
@@ -38,7 +38,7 @@ public class MELVIZOInputNetwork : MonoBehaviour {
 		int eventLength = eventParams.screenVOActiveCount;
 		InputVO inputVO;
 		for(int i=0;i<eventLength;i++) {
-			inputVO = (InputVO)eventParams.screenVOCollection[i];
+			inputVO = eventParams.screenVOCollection[i];
 			
 			// first do the a line ancient approach to see if there collider was hit
 			// iterate all the masks, test all the MELVIZODisplays in each mask

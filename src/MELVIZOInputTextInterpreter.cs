@@ -27,7 +27,7 @@ public class MELVIZOInputTextInterpreter : MELVIZOInputInterpreterBase {
 	public override void create () {
 		base.create();
 		if(targetDisplay == null) {
-			targetDisplay = gameObject.GetComponent<MELVIZOTextInput>() as MELVIZOTextInput; // not so great 
+			targetDisplay = gameObject.GetComponent<MELVIZOTextInput>(); // not so great 
 		}
 	}
 	

@@ -144,13 +144,13 @@ public class MELVIZOMaskUtility : MELVIZOInputInterpreterBase
 		MELVIZOSprite[] allMELVIZOSprites;
 		// Every sprite and text under this object gets the same viewport vector, so all children
 		// share the target window's clip rectangle.
-		allMELVIZOSprites = this.gameObject.GetComponentsInChildren<MELVIZOSprite>() as MELVIZOSprite[];
+		allMELVIZOSprites = this.gameObject.GetComponentsInChildren<MELVIZOSprite>();
 		for(int i = 0; i < allMELVIZOSprites.Length; i++)
         {
 			allMELVIZOSprites[i].rendererCache.sharedMaterial.SetVector("_Clip", targetDisplay.viewportSpaceVector);
 		}
 		MELVIZOText[] allMELVIZOText;
-		allMELVIZOText = this.gameObject.GetComponentsInChildren<MELVIZOText>() as MELVIZOText[];
+		allMELVIZOText = this.gameObject.GetComponentsInChildren<MELVIZOText>();
 		for (int i = 0; i < allMELVIZOText.Length; i++)
 		{
 			allMELVIZOText[i].rendererCache.sharedMaterial.SetVector("_Clip", targetDisplay.viewportSpaceVector);

@@ -35,7 +35,7 @@ public class MELVIZOTextInput : MELVIZODisplay
 		if (!hasBeenCreated)
 		{
 			base.create();
-			textFrame = AddSprite() as MELVIZOSprite;
+			textFrame = AddSprite();
 			// Frame and cursor textures are taken from their materials loaded from Resources, so
 			// both materials must exist at these paths.
 			textFrame.material = Resources.Load("Materials/inputTextFrame", typeof(Material)) as Material;
@@ -52,7 +52,7 @@ public class MELVIZOTextInput : MELVIZODisplay
 			// The cursor stays hidden until setCursorActivation(true).
 			textCursor.gameObject.active = false;
 
-			textField = AddText() as MELVIZOText;
+			textField = AddText();
 
 			AddCollider();
 

@@ -103,7 +103,7 @@ public class MenuSubmitScores : SKState<MenuManager>
 			if(N["error"] != null)
 			{
 				retryScoreSend = true;
-				PromptError((string)N["error"]);
+				PromptError(N["error"]);
 			}
 			
 			if(N["success"] != null)
@@ -172,7 +172,7 @@ public class MenuSubmitScores : SKState<MenuManager>
 			if(N["error"] != null)
 			{
 				retryNameSend = true;
-				PromptError((string)N["error"]);
+				PromptError(N["error"]);
 			}
 			
 			if(N["success"] != null)

@@ -72,14 +72,14 @@ public class PirateBumpersController : MonoBehaviour
 
             DMDEvent.data_string_1 = "SWASHBUCKLER BONUS";
             DMDEvent.data_string_2 = string.Empty + 5000000;
-            DMDEvent.data_string_3 = "100 of 100";
+            DMDEvent.data_string_3 = bumpCountMax + " of " + bumpCountMax;
             bumpCount = 0;
         }
         else
         {
             DMDEvent.data_string_1 = "PIRATE BUMPER BONUS";
             DMDEvent.data_string_2 = string.Empty + (currentScoringValue * DTO.multiplierCurrent);
-            DMDEvent.data_string_3 = bumpCount + " of 100";
+            DMDEvent.data_string_3 = bumpCount + " of " + bumpCountMax;
         }
 
         DMDEvent.eventType          = Constants.GameEvents.DMD_TWOLINE_TEXT;

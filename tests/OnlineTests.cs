@@ -9,7 +9,7 @@ using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
-// The on-line jobs (22, 23, 25), driven through the example against the score server stand-in.
+// The on-line jobs, driven through the example against the score server stand-in.
 public class OnlineTests
 {
 	// The score server run from its dll beside the tests on a free loopback port, with WWW pointed at it
